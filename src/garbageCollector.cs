@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class garbageCollector : MonoBehaviour {
+
+
+    public garbageCollector()
+    {
+
+    }
+
+    public void OnTriggerEnter2D(Collider2D col)
+    {
+
+
+        // Destroys whatever enters this trigger, regardless of tag or type.
+        Destroy(col.gameObject);
+
+    }
+
+
+}
