@@ -100,12 +100,12 @@ namespace UnityEngine
         public static void Step()
         {
             Input.NextFrame();
-            foreach (var component in Live().Where(c => !c.awoken).ToArray())
+            foreach (var component in Live().OfType<MonoBehaviour>().Where(c => !c.awoken).ToArray())
             {
                 component.awoken = true;
                 Send(component, "Awake", null);
             }
-            foreach (var behaviour in Live().OfType<Behaviour>().Where(b => !b.started && b.enabled).ToArray())
+            foreach (var behaviour in Live().OfType<MonoBehaviour>().Where(b => !b.started && b.enabled).ToArray())
             {
                 behaviour.started = true;
                 Send(behaviour, "Start", null);
