@@ -5,8 +5,8 @@ public class GreenBlock : MonoBehaviour
 {
     private void OnTriggerEnter2D(Collider2D collider)
     {
-        // Unlike eggs, this checks the Snake tag and always gives exactly one.
-        if (collider.tag == "Snake")
+        // Like eggs, this checks the Player tag that every ball carries, but always gives exactly one.
+        if (collider.tag == "Player")
         {
             Ball temp = collider.gameObject.GetComponent<Ball>();
             if (temp != null)

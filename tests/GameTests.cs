@@ -370,4 +370,14 @@ public class GameTests
         Engine.Step();
         Assert.True(scene.Blocks[27] == null && scene.Eggs[2] == null);
     }
+
+    [Fact]
+    public void HeadPassingTheGreenBlockGainsOneBall()
+    {
+        Engine.Run(2.3f);
+        Assert.Equal(5, scene.Snake.BallCount);
+        Engine.Run(0.4f);
+        Assert.Equal(6, scene.Snake.BallCount);
+        Assert.Contains("sound: egg", log.ToString());
+    }
 }
