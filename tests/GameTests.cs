@@ -156,6 +156,8 @@ public class GameTests
     {
         PlayerPrefs.SetInt("HighScore", 2);
         PressFirstBlock(60);
+        RunUntil(() => scene.Snake.BallCount == 1);
+        Assert.False(scene.Snake.valueTextComponent.enabled);
         RunUntil(() => gameManager.IsGameOver);
         Assert.Contains("anim: camShake", log.ToString());
         Assert.Equal(scene.Snake.score.ToString(), scene.Snake.goScore.text);
