@@ -38,7 +38,7 @@ public class BallSnake : MonoBehaviour
     {
         LaunchSnake(transform.position);
         startHS.text = PlayerPrefs.GetInt("HighScore", 0).ToString();
-        snakeScoreText.text = PlayerPrefs.GetInt("SnakeScore", 3).ToString();
+        snakeScoreText.text = PlayerPrefs.GetInt("SnakeScore", 0).ToString();
     }
 
     public bool CanHit(Ball ball)

@@ -20,7 +20,7 @@ public class CircleMovement : MonoBehaviour
         m_dir = Random.Range(0, 2);
     }
 
-    void FixedUpdate()
+    void Update()
     {
         if (enable == false)
         {
@@ -34,7 +34,7 @@ public class CircleMovement : MonoBehaviour
         {
             // Get mouse position in screen and convert it to world
             mouseCurrentPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            // Turns horizontal finger travel since the last step into a speed. Moving 0.1 units
+            // Turns horizontal finger travel since the last frame into a speed. Moving 0.1 units
             // right with DragSpeed 50 gives +5. The int cast turns moves under 0.02 units into 0,
             // and the result is clamped to ±15.
             float distance = Mathf.Abs(mousePreviousPos.x - mouseCurrentPos.x);

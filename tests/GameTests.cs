@@ -85,7 +85,7 @@ public class GameTests
         Assert.Equal("5", scene.Snake.valueTextComponent.text);
         Assert.Equal(5, PlayerPrefs.GetInt("SnakeScore", 0));
         Assert.Equal("7", scene.Snake.startHS.text);
-        Assert.Equal("3", scene.Snake.snakeScoreText.text);
+        Assert.Equal("0", scene.Snake.snakeScoreText.text);
     }
 
     [Fact]
