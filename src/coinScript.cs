@@ -55,7 +55,7 @@ public class coinScript : MonoBehaviour
             {
                 if (ball.CanHit)
                 {
-                    var oreoCreated = Instantiate(coinInst, transform.position, transform.rotation);
+                    Instantiate(coinInst, transform.position, transform.rotation);
                     canMove = true;
                     begin = this.transform.position;
                     Destroy(gameObject, destroyAfter);

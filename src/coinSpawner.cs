@@ -24,7 +24,7 @@ public class coinSpawner : MonoBehaviour
     IEnumerator delaying()
     {
         yield return new WaitForSeconds(1.2f);
-        GameObject spawnedCoin = (GameObject)Instantiate(coin[Random.Range(0, coin.Length)], transform.position, transform.rotation);
+        GameObject spawnedCoin = Instantiate(coin[Random.Range(0, coin.Length)], transform.position, transform.rotation);
         spawnedCoin.transform.SetParent(gameObject.transform);
     }
 }
