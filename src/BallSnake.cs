@@ -87,7 +87,7 @@ public class BallSnake : MonoBehaviour
     /// </summary>
     public bool Hit(Ball ball)
     {
-        if (!CanHit(ball) == true)
+        if (!CanHit(ball))
             return false;
         UpdateSnake();
         var oldPos = Vector3.zero;

@@ -12,9 +12,8 @@ public class CameraAdaptSizeToKeepSameWidth : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        var screen = Screen.width;
         // World height shown for a fixed width. At 1080×1920 and width 10.8 this gives 19.2.
-        var height = Screen.height * width / (float)screen;
+        var height = Screen.height * width / Screen.width;
 
         LeftBoxCollider.size = new Vector2(1, height);
         RightBoxCollider.size = new Vector2(1, height);

@@ -66,7 +66,7 @@ public class Egg : MonoBehaviour
 
 
         // An egg touching an Appender is removed without giving anything.
-        if ((collider.gameObject).tag == "Appender")
+        if (collider.gameObject.tag == "Appender")
         {
             Destroy(this.gameObject);
 
