@@ -118,7 +118,7 @@ public class BallSnake : MonoBehaviour
             var newPos = balls[0].movementController.Position_Visual;
             var direction = oldPos - newPos;
             var normalizedDir = direction.normalized;
-            var f = 0;
+            var lastPointAhead = 0;
             // Counts the leading points that lie ahead of the new head, toward the old one, and
             // stops at the first point level with or behind it. The last point ahead stays at
             // index 0 and is overwritten by newPos.
@@ -128,9 +128,9 @@ public class BallSnake : MonoBehaviour
                 {
                     break;
                 }
-                f = i;
+                lastPointAhead = i;
             }
-            points.RemoveRange(0, f);
+            points.RemoveRange(0, lastPointAhead);
             newPos.x = 0;
             // Must come before the move below so that the new head, not the removed ball, is
             // positioned and active.
@@ -284,13 +284,12 @@ public class BallSnake : MonoBehaviour
                 float segmentLength = segment.magnitude;
                 if (segmentLength > 0)
                 {
-                    var col = p1 - p0;
-                    var part = col.normalized;
+                    var segmentDirection = segment.normalized;
                     var basePoint = p0;
 
                     for (; toDistribute <= segmentLength && nextBall < balls.Count; nextBall++, toDistribute = spacing)
                     {
-                        basePoint += part * toDistribute;
+                        basePoint += segmentDirection * toDistribute;
                         segmentLength -= toDistribute;
                         balls[nextBall].transform.position = basePoint;
                     }
