@@ -258,8 +258,7 @@ public class blockScript : MonoBehaviour
         Vector3 normal = col.contacts[0].normal;
         if (normal.y > 0)
         {
-            var amounth = Mathf.Abs(normal.x);
-            if (amounth < Mathf.Abs(normal.y) && col.collider.tag == "Player")
+            if (Mathf.Abs(normal.x) < Mathf.Abs(normal.y) && col.collider.tag == "Player")
             {
                 if (Time.time > m_time)
                 {
