@@ -52,12 +52,12 @@ public class Egg : MonoBehaviour
     {
         if (collider.tag == "Player")
         {
-            Ball temp = collider.gameObject.GetComponent<Ball>();
+            Ball ball = collider.gameObject.GetComponent<Ball>();
             // Only balls whose CanHit is set collect the egg; others pass through and the egg
             // stays.
-            if (temp != null && temp.CanHit)
+            if (ball != null && ball.CanHit)
             {
-                temp.BallSnake.Give(this.Value);
+                ball.BallSnake.Give(this.Value);
 
                 Destroy(this.gameObject);
             }

@@ -8,10 +8,10 @@ public class GreenBlock : MonoBehaviour
         // Like eggs, this checks the Player tag that every ball carries, but always gives exactly one.
         if (collider.tag == "Player")
         {
-            Ball temp = collider.gameObject.GetComponent<Ball>();
-            if (temp != null)
+            Ball ball = collider.gameObject.GetComponent<Ball>();
+            if (ball != null)
             {
-                temp.BallSnake.Give(1);
+                ball.BallSnake.Give(1);
             }                      
         }
     }    	
