@@ -115,15 +115,15 @@ public class BallMovement : MonoBehaviour
         Active = false;
         SphereCollider.enabled = true;
         SphereCollider.isTrigger = true;
-        var velocity = UnityEngine.Random.Range(MinPopOutSpeed_x, MaxPopOutSpeed_x);
+        var velocity_x = UnityEngine.Random.Range(MinPopOutSpeed_x, MaxPopOutSpeed_x);
         var velocity_y = UnityEngine.Random.Range(MinPopOutSpeed_y, MaxPopOutSpeed_y);
         if (UnityEngine.Random.Range(0, 2) == 0)
         {
-            m_Rigidbody.velocity = new Vector2(velocity, velocity_y);
+            m_Rigidbody.velocity = new Vector2(velocity_x, velocity_y);
         }
         else
         {
-            m_Rigidbody.velocity = new Vector2(-velocity, velocity_y);
+            m_Rigidbody.velocity = new Vector2(-velocity_x, velocity_y);
         }
         m_Rigidbody.gravityScale = 1;
     }
