@@ -4,11 +4,6 @@ using UnityEngine.UI;
 public class garbageCollector : MonoBehaviour {
 
 
-    public garbageCollector()
-    {
-
-    }
-
     public void OnTriggerEnter2D(Collider2D col)
     {
 
